@@ -169,7 +169,7 @@ public class Achievement_Manager : MonoBehaviour {
 	}
 	void check_rows ()
 	{
-		if (game_mode.mode == Mode.endless) {
+		if (game_mode.mode == Mode._2048) {
 			int rows_merged = Game_Stats.no_of_rows_merged;
 			// One step is added per second in which the count changed, not per row: 3 rows merged
 			// within the same second add one step.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using PreviewLabs;
+using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class AutoSave : MonoBehaviour {
 

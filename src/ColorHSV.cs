@@ -30,6 +30,7 @@ class ColorHSV
 		float temp_max = Mathf.Max( Mathf.Max( color.r, color.g ), color.b );
 		float delta = temp_max - temp_min;
 		v = temp_max;
+		a = color.a;
 		// Black and gray return early, since temp_max or delta would be a zero divisor below.
 		if ( !Mathf.Approximately( temp_max, 0.0f ) ) {
 			s = delta / temp_max;

@@ -60,7 +60,7 @@ public class Leaderboard_Manager : MonoBehaviour {
 	/// </summary>
 	private string get_Id() {
 
-		if(game_mode.mode == Mode.endless) {
+		if(game_mode.mode == Mode._2048) {
 			if(game_mode.grid_size == Grid_size._4x3) {
 				if(game_mode.difficulty == Difficulty.easy)
 					return leaderboard_Id[0];

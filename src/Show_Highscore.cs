@@ -53,7 +53,7 @@ public class Show_Highscore : MonoBehaviour {
 	{
 		string keyy = string.Empty;
 		
-		if (game_mode.mode == Mode.addon)
+		if (game_mode.mode == Mode._2048)
 			keyy += "addon";
 		else if (game_mode.mode == Mode.endurance)
 			keyy += "endurance";

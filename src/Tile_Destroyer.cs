@@ -104,7 +104,7 @@ public class Tile_Destroyer : MonoBehaviour {
 			audio_manager.play_row_destroy_sound();
 			destroy_row();
 		}
-		if(mode == Mode.standard){
+		if(mode == Mode._2048){
 			Transform[] sel_tiles = new Transform[ygrid];
 			int x = 0;
 			for(int i =0;i<hits.Length;i++){ 
