@@ -115,9 +115,11 @@ namespace UnityEngine
 			}
 		}
 
-		public T GetComponent<T>() where T : class {
+		public T GetComponent<T>() where T : class { return GetComponent(typeof(T)) as T; }
+
+		public Component GetComponent(Type type){
 			foreach (Component c in components) {
-				if (c is T && !c.destroyed) return c as T;
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			}
 			return null;
 		}
@@ -202,6 +204,9 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parent_transform == null ? this : parent_transform.root; } }
+
+		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index){ return children[index]; }
 
 		public Transform FindChild(string name){
 			foreach (Transform child in children) {
