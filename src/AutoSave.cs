@@ -103,7 +103,25 @@ public class AutoSave : MonoBehaviour {
 			}
 		}
 		Debug.Log("start restoration");
-
+		// Each saved tile is placed as Tile_Instantiator places a new one, in its saved row and column.
+		Tile_Instantiator ti = GameObject.FindGameObjectWithTag("tile inst").GetComponent<Tile_Instantiator>();
+		for (int i = 0; i < Grid.xgrid; i++)
+		{
+			for (int j = 0; j < Grid.ygrid; j++)
+			{
+				if (arr[i, j] != 0)
+				{
+					Transform tile = Instantiate(ti.tile, Grid.tile_positions[i, j] + new Vector3(0f, 0f, -1f), Quaternion.identity) as Transform;
+					tile.localScale = Grid.get_gridsize(Grid.xgrid, Grid.ygrid);
+					tile.parent = ti.transform;
+					Tile t = tile.GetComponent<Tile>();
+					t.setvalue(arr[i, j]);
+					t.curr_xindex = i;
+					t.curr_yindex = j;
+				}
+			}
+		}
+		GameObject.FindGameObjectWithTag("score").GetComponent<Score>().add_score(PlayerPrefs.GetInt("Autosave_currscore"));
 
 	}
 }

@@ -34,9 +34,12 @@ public class Grid : MonoBehaviour {
 		}
 	}
 	IEnumerator Start(){
-		// One frame later, once every Start has run, the spawner is told to send the first tile.
+		// One frame later, once every Start has run, the spawner is told to send the first tile. A
+		// restored board sends it itself when its tiles land.
 		yield return null;
-		GameObject.FindGameObjectWithTag("tile inst").GetComponent<Tile_Instantiator>().state = Tile_Instantiator.Tilestates.send_tile;
+		if(GameObject.FindGameObjectWithTag("tile") == null){
+			GameObject.FindGameObjectWithTag("tile inst").GetComponent<Tile_Instantiator>().state = Tile_Instantiator.Tilestates.send_tile;
+		}
 	}
 	/// <summary>
 	/// A little smaller than a cell, so neighbouring tiles never touch.

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using MaterialUI;
 using UnityEngine.UI;
+using Soomla.Store;
 
 /// <summary>
 /// Settings drawer. Music and sound toggles are saved in PlayerPrefs, and it also opens credits,
@@ -63,9 +64,29 @@ public class Settings_menu : MonoBehaviour
 		}
 
 	}
+	private void OnEnable()
+	{
+		StoreEvents.OnMarketPurchase += on_market_purchase ;
+	}
+	private void OnDisable()
+	{
+		StoreEvents.OnMarketPurchase -= on_market_purchase ;
+	}
 	//------------------------------------------------
 	// UNIQUE FUNCTIONS
 	//------------------------------------------------
+	public void remove_ads_button_action ()
+	{
+		StoreInventory.BuyItem (IAP_Store.NO_ADS_LTVG.ItemId) ;
+	}
+	private void on_market_purchase (PurchasableVirtualItem item)
+	{
+		if (item.ItemId == IAP_Store.NO_ADS_LTVG.ItemId)
+		{
+			EncryptedPlayerPrefs.SetInt ("remove_ad", 1) ;
+			remove_ads_button.SetActive (false) ;
+		}
+	}
 	public void menu_button_action ()
 	{
 		if (!setting_open) 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
+using Soomla.Store;
 /// <summary>
 /// Plays the splash animations, records the launch count and analytics, optionally signs in to Play
 /// Games, then loads scene 1.
@@ -12,6 +13,7 @@ public class Splash_screen : MonoBehaviour {
 	public GameObject circle;
 	void Awake(){
 		PlayGamesPlatform.Activate();
+		SoomlaStore.Initialize(new IAP_Store());
 	}
 	// Use this for initialization
 	void Start () {
