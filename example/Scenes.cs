@@ -61,7 +61,7 @@ public static class Scenes {
 		GoogleAnalyticsV3 ga = analytics();
 		GameObject music = make("Background music");
 		music.AddComponent<AudioSource>();
-		music.AddComponent<Background_Music>().music = new AudioClip[] { new AudioClip("track 1", 95f), new AudioClip("track 2", 120f), new AudioClip("track 3", 80f) };
+		music.AddComponent<Background_Music>().music = new AudioClip[] { new AudioClip("track 1", 20f), new AudioClip("track 2", 30f), new AudioClip("track 3", 25f) };
 		make("Ads", null, "ad").AddComponent<Ads>();
 		GameObject canvas = animated("splash canvas", null, 1f, "splash in");
 		GameObject circle = animated("circle", canvas, 1f, "splash circle");
@@ -126,7 +126,7 @@ public static class Scenes {
 		howtoplay.tutorial_panel = make("tutorial", canvas, null, false);
 		menu.howtoplay_menu = howtoplay;
 
-		GameObject rate_panel = animated("rate my app", canvas, 0.5f, "ratemyapp");
+		GameObject rate_panel = animated("rate panel", canvas, 0.5f, "ratemyapp");
 		rate_panel.SetActive(false);
 		make("Rate my app").AddComponent<RateMyApp>().ratemyapp = rate_panel;
 		make("Leaderboard manager").AddComponent<Leaderboard_Manager>();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 using PreviewLabs;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
@@ -121,7 +122,12 @@ public class AutoSave : MonoBehaviour {
 				}
 			}
 		}
-		GameObject.FindGameObjectWithTag("score").GetComponent<Score>().add_score(PlayerPrefs.GetInt("Autosave_currscore"));
-
+		StartCoroutine(restore_score(PlayerPrefs.GetInt("Autosave_currscore")));
+	}
+	IEnumerator restore_score(int value)
+	{
+		// One frame later, once Score has read the stored best, so the restored score counts toward it.
+		yield return null;
+		GameObject.FindGameObjectWithTag("score").GetComponent<Score>().add_score(value);
 	}
 }
