@@ -79,6 +79,7 @@ public class GameTests {
 	[Fact]
 	public void a_full_row_of_one_value_merges_in_2048_and_is_cleared_in_endurance(){
 		App.reset();
+		PlayGamesPlatform.Instance.achievements.Clear();
 		App.game(0, 3, 0, 0, "2 2 .");
 		App.drop(2, 2, 0);
 		int score = Game_Stats.curr_score;
@@ -86,6 +87,8 @@ public class GameTests {
 		Assert.Equal(4, App.cell(0, 2));
 		Assert.Equal(score + 4, Game_Stats.curr_score);
 		Assert.Equal(1, Game_Stats.no_of_rows_merged);
+		App.run("wait 1.1");
+		Assert.Equal(1, PlayGamesPlatform.Instance.achievements["ACHIEVEMENT_ID_ADDON_1"]);
 
 		App.game(1, 3, 0, 0, "2 2 .");
 		App.drop(2, 2, 0);
@@ -94,6 +97,8 @@ public class GameTests {
 		Assert.Equal(0, App.cell(0, 2));
 		Assert.Equal(score + 6, Game_Stats.curr_score);
 		Assert.Equal(1, Game_Stats.no_of_rows_deleted);
+		App.run("wait 1.1");
+		Assert.Equal(1, PlayGamesPlatform.Instance.achievements["ACHIEVEMENT_ID_ENDURANCE_1"]);
 	}
 
 	[Fact]
