@@ -12,8 +12,7 @@ namespace MaterialUI
 	}
 
 	public static class ToastControl {
-		static Canvas toast_canvas;
-		public static void InitToastSystem(Canvas canvas){ toast_canvas = canvas; }
+		public static void InitToastSystem(Canvas canvas){}
 		public static void MakeToast(string text, float duration, Color panel_color, Color text_color, int font_size){
 			Console.WriteLine("[toast] " + text);
 		}
