@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Reflection;
 using System.Text;
+using MaterialUI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -101,7 +102,8 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// The active objects as an indented tree and, in the game scene, the board, top row first.
+	/// The active objects as an indented tree (texts, toggles, the drawer open or closed, a playing
+	/// clip and its volume) and, in the game scene, the board, top row first.
 	/// </summary>
 	public static string show(){
 		StringBuilder text = new StringBuilder();
@@ -119,6 +121,10 @@ public static class Host {
 		if (label != null) text.Append(": \"" + label.text + "\"");
 		Toggle toggle = t.GetComponent<Toggle>();
 		if (toggle != null) text.Append(toggle.isOn ? " [on]" : " [off]");
+		NavDrawerConfig drawer = t.GetComponent<NavDrawerConfig>();
+		if (drawer != null) text.Append(drawer.is_open ? " [open]" : " [closed]");
+		AudioSource audio = t.GetComponent<AudioSource>();
+		if (audio != null && audio.isPlaying && audio.clip != null) text.Append(FormattableString.Invariant($" [playing {audio.clip.name}, volume {audio.volume:0.##}]"));
 		text.AppendLine();
 		for (int i = 0; i < t.childCount; i++) tree(t.GetChild(i), indent + "  ", text);
 	}

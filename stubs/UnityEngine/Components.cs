@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's components (UnityEngine): animation timing, audio timing, the
 // orthographic camera, sprites, 2D boxes with raycasts and triggers, Social and the Android bridge.
-// Nothing is drawn or heard: only what the game's logic reads is kept.
+// Nothing is drawn or heard: only what the game's logic reads is kept, and audio prints.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,7 +63,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// isPlaying stays true until the clip's length has passed.
+	/// isPlaying stays true until the clip's length has passed. Nothing is heard, so Play,
+	/// PlayOneShot and Stop print the object and the clip.
 	/// </summary>
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
@@ -71,9 +72,18 @@ namespace UnityEngine
 		float end_time = -1f;
 		float one_shot_end = -1f;
 		public bool isPlaying { get { return Time.time < end_time || Time.time < one_shot_end; } }
-		public void Play(){ end_time = Time.time + clip.length; }
-		public void PlayOneShot(AudioClip one_shot){ one_shot_end = Math.Max(one_shot_end, Time.time + one_shot.length); }
-		public void Stop(){ end_time = -1f; }
+		public void Play(){
+			end_time = Time.time + clip.length;
+			Console.WriteLine("[audio] " + name + " plays " + clip.name);
+		}
+		public void PlayOneShot(AudioClip one_shot){
+			one_shot_end = Math.Max(one_shot_end, Time.time + one_shot.length);
+			Console.WriteLine("[audio] " + name + " plays once " + one_shot.name);
+		}
+		public void Stop(){
+			end_time = -1f;
+			Console.WriteLine("[audio] " + name + " stops");
+		}
 	}
 
 	public class Camera : Behaviour {
