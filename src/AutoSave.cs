@@ -126,8 +126,12 @@ public class AutoSave : MonoBehaviour {
 	}
 	IEnumerator restore_score(int value)
 	{
-		// One frame later, once Score has read the stored best, so the restored score counts toward it.
+		// One frame later, once Score has read the stored best, so the restored score counts toward it,
+		// and once the spawner has drawn its first value, so the tile that was falling is sent first.
 		yield return null;
 		GameObject.FindGameObjectWithTag("score").GetComponent<Score>().add_score(value);
+		Tile_Instantiator ti = GameObject.FindGameObjectWithTag("tile inst").GetComponent<Tile_Instantiator>();
+		ti.upcoming_tile_value = PlayerPrefs.GetInt("Autosave_currtile");
+		ti.upcoming_tile.set_upcoming_tile(ti.upcoming_tile_value);
 	}
 }

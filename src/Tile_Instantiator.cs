@@ -20,7 +20,7 @@ public class Tile_Instantiator : MonoBehaviour {
   private List<Tile>            tiles = new List<Tile>();
   private bool                  once;
   private Score                 score;
-  private int                   upcoming_tile_value;
+  public int                    upcoming_tile_value;
 
   public Upcoming_Tile          upcoming_tile;
 

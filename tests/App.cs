@@ -62,7 +62,7 @@ public static class App {
 	/// <summary>
 	/// The game scene for that mode, column count and difficulty, with the same random draws each
 	/// time; given rows (bottom first, "."
-	/// for an empty cell) it comes back as a saved game after a kill, with that score.
+	/// for an empty cell) it comes back as a saved game after a kill, with that score and a 2 falling.
 	/// </summary>
 	public static void game(int mode, int columns, int difficulty, int score = 0, params string[] rows){
 		UnityEngine.Random.InitState(1);
@@ -74,6 +74,7 @@ public static class App {
 			for (int j = 0; j < cells.Length; j++) PlayerPrefs.SetInt("Autosave_tilevalue[" + i + "][" + j + "]", cells[j] == "." ? 0 : int.Parse(cells[j]));
 		}
 		PlayerPrefs.SetInt("Autosave_currscore", score);
+		PlayerPrefs.SetInt("Autosave_currtile", 2);
 		PlayerPrefs.SetInt("Autosave_was_killed", rows.Length > 0 ? 1 : 0);
 		PlayerPrefs.SetInt("Autosave_was_gameover", rows.Length > 0 ? 0 : 1);
 		load_saved(2);

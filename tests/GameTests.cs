@@ -159,12 +159,12 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void a_game_killed_while_paused_comes_back_with_its_board_and_score(){
+	public void a_game_killed_while_paused_comes_back_with_its_board_score_and_falling_tile(){
 		App.reset();
 		App.game(0, 3, 0, 0, "2 4 .");
 		App.tap_column(App.next_tile().value == 2 ? 0 : 1);
 		App.next_tile();
-		App.next_tile();
+		int falling = App.next_tile().value;
 		App.run("pause");
 		int[,] saved = new int[Grid.xgrid, Grid.ygrid];
 		for (int i = 0; i < Grid.xgrid; i++) {
@@ -182,6 +182,8 @@ public class GameTests {
 			for (int j = 0; j < Grid.ygrid; j++) Assert.Equal(saved[i, j], App.cell(i, j));
 		}
 		Assert.Equal(score, App.find<Text>("Score").text);
+		Assert.Equal(falling.ToString(), App.find<Text>("number").text);
+		Assert.Equal(falling, App.next_tile().value);
 	}
 
 	[Fact]
