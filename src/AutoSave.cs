@@ -122,16 +122,15 @@ public class AutoSave : MonoBehaviour {
 				}
 			}
 		}
-		StartCoroutine(restore_score(PlayerPrefs.GetInt("Autosave_currscore")));
+		StartCoroutine(restore_score_and_tile(PlayerPrefs.GetInt("Autosave_currscore"), PlayerPrefs.GetInt("Autosave_currtile"), ti));
 	}
-	IEnumerator restore_score(int value)
+	IEnumerator restore_score_and_tile(int value, int curr_tile, Tile_Instantiator ti)
 	{
 		// One frame later, once Score has read the stored best, so the restored score counts toward it,
 		// and once the spawner has drawn its first value, so the tile that was falling is sent first.
 		yield return null;
 		GameObject.FindGameObjectWithTag("score").GetComponent<Score>().add_score(value);
-		Tile_Instantiator ti = GameObject.FindGameObjectWithTag("tile inst").GetComponent<Tile_Instantiator>();
-		ti.upcoming_tile_value = PlayerPrefs.GetInt("Autosave_currtile");
-		ti.upcoming_tile.set_upcoming_tile(ti.upcoming_tile_value);
+		ti.upcoming_tile_value = curr_tile;
+		ti.upcoming_tile.set_upcoming_tile(curr_tile);
 	}
 }
