@@ -57,6 +57,8 @@ public class Ads : MonoBehaviour {
 		if (remove_ad == 0 && interstitial.IsLoaded ()) {
 			Debug.Log ("Show intetstitial ad");
 			interstitial.Show ();
+			// An interstitial shows once, so the next one is loaded now.
+			RequestInterstitial ();
 		}
 	}
 	public  void show_hide_banner (bool show)

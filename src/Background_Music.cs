@@ -53,6 +53,7 @@ public class Background_Music : MonoBehaviour {
 	{
 		if (isplay) {
 			ispause = true;
+			StopAllCoroutines ();
 			StartCoroutine (changevolume (audiosource.volume, 0f, 0.75f));
 		}
 	}
@@ -60,6 +61,7 @@ public class Background_Music : MonoBehaviour {
 	{
 		if (isplay) {
 			ispause = false;
+			StopAllCoroutines ();
 			StartCoroutine (changevolume (audiosource.volume, volume, 0.5f));
 		}
 	}

@@ -196,6 +196,7 @@ public class Mainmenu : MonoBehaviour {
 
 	IEnumerator leaderboard_button_response() {
 
+		is_screen_loaded = false;
 		// Waits 0.35 seconds before responding to a press. Authentication is asynchronous, so the
 		// screen changes before login finishes.
 		yield return new WaitForSeconds(0.35f);

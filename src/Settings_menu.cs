@@ -20,8 +20,7 @@ public class Settings_menu : MonoBehaviour
 	public GameObject credits_panel ;
 	public GameObject remove_ads_button ;
 	/// <summary>
-	/// Changed only by menu_button_action. open_credits closes the drawer without clearing this
-	/// flag.
+	/// Whether the drawer is open; open_credits closes the drawer and clears it too.
 	/// </summary>
 	private bool setting_open ;
 	private Background_Music background_music ;
@@ -143,6 +142,7 @@ public class Settings_menu : MonoBehaviour
 	{
 		analytics.LogScreen ("Credits");
 		settings_drawer.Close();
+		setting_open = false ;
 		credits_panel.SetActive (true) ;
 		credits_panel.GetComponent<Animation> ()["credits panel"].normalizedTime = 0f ;
 		credits_panel.GetComponent<Animation> ()["credits panel"].speed = 1f ;

@@ -32,6 +32,9 @@ public class ServiceTests {
 		Assert.Contains("[ads] banner hidden", App.run("press Pause_Menu.unpause", "wait 1"));
 		App.run("key escape");
 		Assert.Contains("[ads] banner hidden", App.run("press Pause_Menu.home", "wait 1"));
+		// Each interstitial shows once; a later one is shown too.
+		App.run("press Ads.show_interstitialad");
+		Assert.Contains("[ads] interstitial shown", App.run("press Ads.show_interstitialad"));
 		Application.LoadLevel(0);
 		App.run("wait 4");
 		Assert.Single(Engine.objects.Where(go => go.tag == "ad"));

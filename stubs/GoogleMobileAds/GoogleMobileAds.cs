@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plugin: BannerView and InterstitialAd get their clients from
-// src's GoogleMobileAdsClientFactory; loading succeeds, showing and hiding print.
+// src's GoogleMobileAdsClientFactory; loading succeeds, showing and hiding print, and an
+// interstitial shows once, then must be loaded again.
 using System;
 using GoogleMobileAds.Common;
 
@@ -67,7 +68,10 @@ namespace GoogleMobileAds.Android
 			Console.WriteLine("[ads] interstitial " + ad_unit_id + " loaded");
 		}
 		public bool IsLoaded(){ return loaded; }
-		public void ShowInterstitial(){ Console.WriteLine("[ads] interstitial shown"); }
+		public void ShowInterstitial(){
+			loaded = false;
+			Console.WriteLine("[ads] interstitial shown");
+		}
 		public void DestroyInterstitial(){ loaded = false; }
 	}
 }

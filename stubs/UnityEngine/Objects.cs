@@ -262,6 +262,12 @@ namespace UnityEngine
 			return coroutine;
 		}
 
+		public void StopAllCoroutines(){
+			foreach (Coroutine c in Engine.coroutines) {
+				if (c.owner == this) c.done = true;
+			}
+		}
+
 		/// <summary>
 		/// Calls the named method, private too, time seconds later.
 		/// </summary>
