@@ -9,13 +9,13 @@ public class Ads : MonoBehaviour {
 	private static bool singleton;
 	private InterstitialAd interstitial;
 	private BannerView bannerView;
-	private bool check;
+	private bool is_duplicate;
 	private static int remove_ad;
 	public static string adcolony_zoneID="YOUR_ADCOLONY_ZONE_ID";
 	void Awake()
 	{
-		// Read before the flag is set, so check is true only on a duplicate.
-		check = singleton;
+		// Read before the flag is set, so only a later copy is a duplicate.
+		is_duplicate = singleton;
 		if (!singleton) {
 			DontDestroyOnLoad (this.gameObject);
 			singleton = true;
@@ -76,7 +76,7 @@ public class Ads : MonoBehaviour {
 	void OnLevelWasLoaded(int level)
 	{
 		remove_ad = EncryptedPlayerPrefs.GetInt ("remove_ad", 0);
-		if (remove_ad == 0 && level < 3&&!check) {
+		if (remove_ad == 0 && level < 3&&!is_duplicate) {
 			bannerView.Hide ();
 			Debug.Log ("Hide Banner Ad");
 		}

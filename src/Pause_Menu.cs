@@ -22,7 +22,7 @@ public class Pause_Menu : MonoBehaviour
 
 	private GameObject pause_background ;
 	private Image background_image ;
-	private Background_Music backgroung_music ;
+	private Background_Music background_music ;
 	private Ads ads ;
 
 	#endregion
@@ -38,7 +38,7 @@ public class Pause_Menu : MonoBehaviour
 		background_image = pause_background.GetComponent<Image> () ;
 		tile_inst = GameObject.FindGameObjectWithTag ("tile inst").GetComponent<Tile_Instantiator> () ;
 		tile_controller = tile_inst.gameObject.GetComponent<Tile_Controller_Touch> () ;
-		backgroung_music = GameObject.Find ("Background music").GetComponent<Background_Music> () ;
+		background_music = GameObject.Find ("Background music").GetComponent<Background_Music> () ;
 		ads = GameObject.FindGameObjectWithTag ("ad").GetComponent<Ads> () ;
 	}
 
@@ -69,7 +69,7 @@ public class Pause_Menu : MonoBehaviour
 	{
 		ads.show_hide_banner (true) ;
 		Game_Stats.ispause = true ;
-		backgroung_music.pause () ;
+		background_music.pause () ;
 		pause_background.SetActive (true) ;
 		// Alpha snaps to zero first, so the 0.25 s fade always starts from transparent, even if an
 		// earlier fade was cut short.
@@ -88,19 +88,19 @@ public class Pause_Menu : MonoBehaviour
 	public void unpause()
 	{
 		Game_Stats.ispause = false ;
-		backgroung_music.resume () ;
+		background_music.resume () ;
 		StartCoroutine (unpause_action ()) ;
 	}
 
 	public void restart()
 	{
-		backgroung_music.resume () ;
+		background_music.resume () ;
 		StartCoroutine (loadlevel_action (Application.loadedLevel)) ;
 	}
 
 	public void home()
 	{
-		backgroung_music.resume () ;
+		background_music.resume () ;
 		// Home is build index 1. Reordering scenes in the build settings changes where this goes.
 		StartCoroutine (loadlevel_action (1)) ;
 	}
@@ -145,10 +145,10 @@ public class Pause_Menu : MonoBehaviour
 		}
 	}
 	// pause the game when the application is paused
-	private void OnApplicationPause (bool isactive)
+	private void OnApplicationPause (bool pauseStatus)
 	{
 		// True means the app is going to the background. A finished game is not paused.
-		if (isactive && !Game_Stats.isgameover)
+		if (pauseStatus && !Game_Stats.isgameover)
 		{
 			pause();
 		}
