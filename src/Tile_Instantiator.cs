@@ -10,8 +10,8 @@ using System.Collections.Generic;
 public class Tile_Instantiator : MonoBehaviour {
   public enum Tilestates { send_tile, wait_for_tile }
 
-  private int xgrid;  //column
-  private int ygrid;  //row
+  private int xgrid;  //rows
+  private int ygrid;  //columns
 
   private Tile_Controller_Touch tct;
   private Game_Mode             game_mode;
@@ -136,9 +136,9 @@ public class Tile_Instantiator : MonoBehaviour {
   /// / 2 + 0.5 * (4 + 1) = 5.5. Game_Stats gets the unclamped value; the return is clamped to 2..8.
   /// </summary>
   float set_tile_speed() {
-    int gamemode = (int)game_mode.grid_size + 3;
+    int columns = (int)game_mode.grid_size + 3;
     int difficulty = (int)game_mode.difficulty + 1;
-    float speed = (gamemode + difficulty) / 2f + score.get_score() / 5000f * (gamemode + difficulty/2f);
+    float speed = (columns + difficulty) / 2f + score.get_score() / 5000f * (columns + difficulty/2f);
     Game_Stats.tile_speed = speed;
     return Mathf.Clamp(speed, 2f, 8f);
   }
@@ -180,7 +180,7 @@ public class Tile_Instantiator : MonoBehaviour {
   /// tile or the tile hit has an x index below xgrid - 1.
   /// </summary>
   int instantiate_tile_column() {
-    List<int> available_rows = new List<int>();
+    List<int> available_columns = new List<int>();
 
     for (int i = 0; i < ygrid; i++) {
       RaycastHit2D hit2d = Physics2D.Raycast((Vector2)Grid.tile_positions[xgrid - 1, i] + new Vector2(0, 5), -Vector2.up);
@@ -190,17 +190,17 @@ public class Tile_Instantiator : MonoBehaviour {
         GameObject hit_object = hit2d.collider.gameObject;
         int current_xindex = hit_object.GetComponent<Tile>().curr_xindex;
         if (current_xindex < xgrid - 1) {
-          available_rows.Add(hit_object.GetComponent<Tile>().curr_yindex);
+          available_columns.Add(hit_object.GetComponent<Tile>().curr_yindex);
         }
       } else {
-        available_rows.Add(i);
+        available_columns.Add(i);
       }
     }
     // No free column means the grid is full; -1 triggers game over.
-    if (available_rows.Count <= 0) {
+    if (available_columns.Count <= 0) {
       return -1;
     } else {
-      return available_rows[Random.Range(0, available_rows.Count)];
+      return available_columns[Random.Range(0, available_columns.Count)];
     }
   }
 
