@@ -84,44 +84,44 @@ public class Score : MonoBehaviour
 	/// </summary>
 	private string getkey()
 	{
-		string temp = string.Empty;
+		string key = string.Empty;
 		if (game_mode.mode == Mode._2048)
 		{
-			temp += "addon" ;
+			key += "addon" ;
 		}
 		else if (game_mode.mode == Mode.endurance)
 		{
-			temp += "endurance" ;
+			key += "endurance" ;
 		}
 		if (game_mode.grid_size == Grid_size._4x3)
 		{
-			temp += "_4x3" ;
+			key += "_4x3" ;
 		}
 		else if (game_mode.grid_size == Grid_size._5x4)
 		{
-			temp += "_5x4" ;
+			key += "_5x4" ;
 		}
 		else if (game_mode.grid_size == Grid_size._6x5)
 		{
-			temp += "_6x5" ;
+			key += "_6x5" ;
 		}
 		else if (game_mode.grid_size == Grid_size._7x6)
 		{
-			temp += "_7x6" ;
+			key += "_7x6" ;
 		}
 		if (game_mode.difficulty == Difficulty.easy)
 		{
-			temp += "easy" ;
+			key += "easy" ;
 		}
 		else if (game_mode.difficulty == Difficulty.medium)
 		{
-			temp += "medium" ;
+			key += "medium" ;
 		}
 		else if (game_mode.difficulty == Difficulty.hard)
 		{
-			temp += "hard" ;
+			key += "hard" ;
 		}
-		return temp ;
+		return key ;
 	}
 	#endregion
 	/*****************************************************************/

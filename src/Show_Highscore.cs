@@ -51,29 +51,29 @@ public class Show_Highscore : MonoBehaviour {
 	/// </summary>
 	string getkey()
 	{
-		string keyy = string.Empty;
+		string key = string.Empty;
 		
 		if (game_mode.mode == Mode._2048)
-			keyy += "addon";
+			key += "addon";
 		else if (game_mode.mode == Mode.endurance)
-			keyy += "endurance";
+			key += "endurance";
 		
 		if (game_mode.grid_size == Grid_size._4x3)
-			keyy += "_4x3";
+			key += "_4x3";
 		else if (game_mode.grid_size == Grid_size._5x4)
-			keyy += "_5x4";
+			key += "_5x4";
 		else if (game_mode.grid_size == Grid_size._6x5)
-			keyy += "_6x5";
+			key += "_6x5";
 		else if (game_mode.grid_size == Grid_size._7x6)
-			keyy += "_7x6";
+			key += "_7x6";
 		
 		if (game_mode.difficulty == Difficulty.easy)
-			keyy += "easy";
+			key += "easy";
 		else if (game_mode.difficulty == Difficulty.medium)
-			keyy += "medium";
+			key += "medium";
 		else if (game_mode.difficulty == Difficulty.hard)
-			keyy += "hard";
+			key += "hard";
 
-		return keyy;
+		return key;
 	}
 }
