@@ -86,8 +86,8 @@ public class Tile_Controller_Touch : MonoBehaviour {
 					float xl,xr;
 					// The screen width is split evenly into ygrid columns in viewport units; with
 					// ygrid 5 column 2 spans 0.4 to 0.6.
-					xl = (float)i/(float)ygrid;
-					xr = (float)(i+1)/(float)ygrid;
+					xl = (float)i/ygrid;
+					xr = (float)(i+1)/ygrid;
 
 					if(first_touch_pos.x > xl && first_touch_pos.x < xr && first_touch_pos.y <1f){
 						touch_current_column = i;
@@ -113,8 +113,8 @@ public class Tile_Controller_Touch : MonoBehaviour {
 			Vector2 viewportpoint = Camera.main.ScreenToViewportPoint(Input.mousePosition);
 			for(int i = 0;i<ygrid;i++){
 				float xl,xr;
-				xl = (float)i/(float)ygrid;
-				xr = (float)(i+1)/(float)ygrid;
+				xl = (float)i/ygrid;
+				xr = (float)(i+1)/ygrid;
 				
 				if(viewportpoint.x > xl && viewportpoint.x < xr && viewportpoint.y <1f){
 					touch_current_column = i;

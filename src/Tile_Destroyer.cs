@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Finds full rows of one value and then clears them (endurance) or merges them into a single tile
-/// (standard).
+/// (2048).
 /// </summary>
 public class Tile_Destroyer : MonoBehaviour {	
 	[HideInInspector]
@@ -33,7 +33,6 @@ public class Tile_Destroyer : MonoBehaviour {
 			float _yposition = Grid.tile_positions[curr_tile.curr_xindex,0].y;
 			// Casting from x -10 rightward is meant to cross every tile in the row.
 			Vector3 from = new Vector3(-10f, _yposition);
-			hits = null;
 			hits = Physics2D.RaycastAll(from, Vector2.right);
 			int i = 0;
 			int result = 0;
@@ -66,9 +65,8 @@ public class Tile_Destroyer : MonoBehaviour {
 	public bool scan_all(){
 		for(int j = 0;j<xgrid;j++){
 			// Midpoint of row j in viewport units; with xgrid 8 row 0 is at 0.0625.
-			float _xp = (1f/(xgrid*2))+((float)j/(float)xgrid);
+			float _xp = (1f/(xgrid*2))+((float)j/xgrid);
 			Vector3 from = Camera.main.ViewportToWorldPoint(new Vector3(-10f, _xp));
-			hits = null;
 			hits = Physics2D.RaycastAll(from, Vector2.right);
 			int i = 0;
 			int result = 0;
