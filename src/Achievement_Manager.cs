@@ -85,8 +85,8 @@ public class Achievement_Manager : MonoBehaviour {
 		bool success = achievementID.TryGetValue (achievement_name, out achievement_id);
 		if (success) {
 			// The event is logged only after the service confirms the report.
-			Social.ReportProgress (achievement_id, 100f, (bool sucess) => {
-				if (sucess) {
+			Social.ReportProgress (achievement_id, 100f, (bool reported) => {
+				if (reported) {
 					analytics.LogEvent ("Play_games_services", achievement_name, "unlocked", 100);
 				}
 			});
@@ -99,8 +99,8 @@ public class Achievement_Manager : MonoBehaviour {
 		string achievement_id;
 		bool success = achievementID.TryGetValue (achievement_name, out achievement_id);
 		if (success) {
-			PlayGamesPlatform.Instance.IncrementAchievement (achievement_id, steps, (bool sucess) => {
-				if (sucess) {
+			PlayGamesPlatform.Instance.IncrementAchievement (achievement_id, steps, (bool reported) => {
+				if (reported) {
 					analytics.LogEvent ("Play_games_services", achievement_name, "incremented", steps);
 				}
 			});

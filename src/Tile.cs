@@ -215,10 +215,10 @@ public class Tile : MonoBehaviour {
 				return;
 			}
 			if(hit.collider.tag == "tile"){
-				GameObject temp = hit.collider.gameObject;
+				GameObject tile_below = hit.collider.gameObject;
 				// It stops only on a different tile exactly one row below; a same-valued tile is
 				// left to merge through the trigger.
-				if(hit.collider.name != this.gameObject.name && curr_xindex == temp.GetComponent<Tile>().curr_xindex+1){
+				if(hit.collider.name != this.gameObject.name && curr_xindex == tile_below.GetComponent<Tile>().curr_xindex+1){
 					speed_boost = 0f;
 					stop_moving_sidewise = true;
 					if(td.scan(this)){
@@ -248,11 +248,11 @@ public class Tile : MonoBehaviour {
 			prev_xindex = curr_xindex;
 
 			if(hit.collider.tag == "tile"){
-				GameObject temp = hit.collider.gameObject;
+				GameObject tile_below = hit.collider.gameObject;
 
 				if(hit.collider.name != this.gameObject.name){
 					// Drops only when a gap lies below, so the tile never skips an occupied row.
-					if(temp.GetComponent<Tile>().curr_xindex != curr_xindex -1){ //so no skipping of indexes
+					if(tile_below.GetComponent<Tile>().curr_xindex != curr_xindex -1){ //so no skipping of indexes
 						curr_xindex--;
 					}
 				}

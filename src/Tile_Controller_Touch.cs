@@ -52,17 +52,17 @@ public class Tile_Controller_Touch : MonoBehaviour {
 
 				//Left raycast
 				if(lefthit.collider.tag == "tile"){
-					int temp_index  = lefthit.collider.GetComponent<Tile>().curr_yindex;
-					if(touch_current_column <= temp_index){
-						touch_current_column = temp_index+1;
+					int neighbour_column  = lefthit.collider.GetComponent<Tile>().curr_yindex;
+					if(touch_current_column <= neighbour_column){
+						touch_current_column = neighbour_column+1;
 					}
 				}
 
 				//Right raycast
 				if(righthit.collider.tag == "tile"){
-					int temp_index  = righthit.collider.GetComponent<Tile>().curr_yindex;
-					if(touch_current_column >= temp_index){
-						touch_current_column = temp_index-1;
+					int neighbour_column  = righthit.collider.GetComponent<Tile>().curr_yindex;
+					if(touch_current_column >= neighbour_column){
+						touch_current_column = neighbour_column-1;
 					}
 				}
 				
