@@ -24,7 +24,7 @@ public class Background_Music : MonoBehaviour {
 
 	void Start () {
 		// A missing key counts as music on, and the choice is written back.
-		isplay = PlayerPrefs.GetInt ("play_music", 1) >= 1 ? true : false;
+		isplay = PlayerPrefs.GetInt ("play_music", 1) >= 1;
 		// change_track advances before playing, so the first clip is the next one: with 4 clips
 		// and 3 drawn, clip 0 plays. music needs at least one clip, or the modulo divides by zero.
 		curr_track = Random.Range (0, music.Length);

@@ -10,7 +10,7 @@ public class Leaderboard_Manager : MonoBehaviour {
 	private Game_Mode game_mode;
 
 	/// <summary>
-	/// Order matters: the first eight ids are endless mode and the next eight are endurance mode,
+	/// Order matters: the first eight ids are 2048 mode and the next eight are endurance mode,
 	/// each as 4x3, 5x4 and 6x5 grids.
 	/// </summary>
 	private static readonly string[] leaderboard_Id={"LEADERBOARD_ID_01","LEADERBOARD_ID_02","LEADERBOARD_ID_03","LEADERBOARD_ID_04","LEADERBOARD_ID_05","LEADERBOARD_ID_06",
