@@ -192,7 +192,7 @@ public class Mainmenu : MonoBehaviour {
 		yield return StartCoroutine(enter_mainmenu());
 	}
 
-	// leaderboard_button_respose implementation and login function
+	// leaderboard_button_response implementation and login function
 
 	IEnumerator leaderboard_button_response() {
 
